@@ -1,0 +1,106 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+namespace ML
+{
+    public static partial class SI5346Class
+    {
+
+        public const bool NeedsFullSilabHardReset = true;
+
+
+        public static double dec2frac(this decimal dbl)
+        {
+            decimal d = dbl;
+            int wholeNumber = (int)Math.Truncate(d);
+            String strFraction = d.ToString().Replace(Math.Truncate(d) + ".", "");
+            Double fractionNumerator = Convert.ToDouble(strFraction);
+            Double fractionDenominator = Math.Pow(10, strFraction.Length);
+            return fractionNumerator + wholeNumber * fractionDenominator;
+        }
+
+        /// <summary>
+        /// Approximates X as a fraction Xnum/Xden whose numerator fits N_Res bits and denominator
+        /// fits D_res bits, using continued-fraction convergents. Zero or negative X gives 0/1.
+        /// </summary>
+        public static rat dec2rat2(decimal X, ushort N_Res, ushort D_res = 32,decimal targetTol =1E-20M)
+        {
+
+            rat r;
+            if (X <= 0m)
+            {
+                r.Xnum = 0;
+                r.Xden = 1;
+                return r;
+            }
+
+            decimal MaxUintN = (1L << N_Res)-1;
+            decimal MaxUintD= (1L << D_res)-1;
+            decimal MaxPrecision = Math.Max(1M / Math.Min(MaxUintD, MaxUintN), targetTol);
+            // When the fractional part is below the finest step either width can express, X is
+            // returned as an integer over 1. For example, with 8-bit widths that step is 1/255.
+            if (X-Math.Floor(X) < MaxPrecision)
+            {
+                r.Xden = 1;
+                r.Xnum = (long)X;
+                return r;
+            }
+
+            var maxdenom = MaxUintD;
+            var origX = X;
+            decimal a;
+            decimal h1 = 1, h2 = 0, n1 = 1;
+            decimal b = X;
+            decimal error = 1;
+            while (error>targetTol) 
+            {
+                //Dispose off the fraction part
+                a = b;
+                // Once the remainder is exact this divides by zero; the loop relies on the error
+                // check above ending it first.
+                b = 1 / ((a - Math.Floor(a)));
+                //Truncate() rounds to 0 and can not give precise number.
+                //So Floor() is used!.
+
+                // Collect Denominator
+                // Multiply new factor and add previous denominator.
+                decimal h =( h1 * Math.Floor(b) + h2);
+                // Stops at the last convergent that still fits, so the result is the best one
+                // within the bit widths, not one within targetTol.
+                if (h > maxdenom)
+                    break;
+
+                // The numerator is rounded from the original X rather than built by the
+                // recurrence.
+                decimal n = Math.Round(origX * h);
+                if (n > MaxUintN)
+                    break;
+
+                h2 = h1;
+                h1 = h;
+                n1 = n;
+
+                error = Math.Abs(origX - n1 / h1);
+            }
+       
+  
+            
+            r.Xnum= (long)n1;
+            r.Xden =(long)h1;
+        return r;
+        }
+
+        public static void CalculateOutput(ref Double Fin_Bert, ref Double Fout_BERT, ref Double Fin_DSO ,ref Double Fout_DSO, 
+            ref List<ushort>registers, ref List<ushort>data, Si5436Mode Mode, bool isUsing4006_BW50=false,SiPLLsToReset PLLsToSoftReset= SiPLLsToReset.PLL_A_BERT)
+        {
+            // Works in decimal so the fraction search is exact, then writes the results back as
+            // doubles.
+            decimal i = (decimal)Fin_Bert, o = (decimal)Fout_BERT, j = (decimal)Fin_DSO, k = (decimal)Fout_DSO;
+
+            CalculateOutput(ref i, ref o, ref j, ref k, ref registers, ref data, Mode, isUsing4006_BW50, PLLsToSoftReset);
+
+            Fin_Bert = (double)i;Fout_BERT=(double)o;
+            Fin_DSO = (double)j; Fout_DSO = (double)k;
+        }
+    }
+}
