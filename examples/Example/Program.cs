@@ -1,0 +1,13 @@
+namespace Example
+{
+    /// <summary>
+    /// Runs each part's example in turn. Usage: dotnet run --project examples/Example [instrument-ip]
+    /// </summary>
+    static class Program
+    {
+        static void Main(string[] args)
+        {
+            TieExample.Run();
+        }
+    }
+}
