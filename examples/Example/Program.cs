@@ -8,6 +8,7 @@ namespace Example
         static void Main(string[] args)
         {
             TieExample.Run();
+            InstrumentExample.Run(args);
         }
     }
 }
