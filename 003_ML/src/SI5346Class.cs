@@ -9,10 +9,15 @@ namespace ML
         public const bool NeedsFullSilabHardReset = true;
 
 
+        /// <summary>
+        /// The numerator of dbl as a decimal fraction over 10^(digits after the point): 14.175 gives 14175, 5 gives 5.
+        /// </summary>
         public static double dec2frac(this decimal dbl)
         {
             decimal d = dbl;
             int wholeNumber = (int)Math.Truncate(d);
+            if (d < 0) return -dec2frac(-d);
+            if (!d.ToString().Contains(".")) return wholeNumber;
             String strFraction = d.ToString().Replace(Math.Truncate(d) + ".", "");
             Double fractionNumerator = Convert.ToDouble(strFraction);
             Double fractionDenominator = Math.Pow(10, strFraction.Length);
