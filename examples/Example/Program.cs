@@ -9,6 +9,7 @@ namespace Example
         {
             TieExample.Run();
             InstrumentExample.Run(args);
+            ClockPlanExample.Run();
         }
     }
 }
