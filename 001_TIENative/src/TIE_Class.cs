@@ -34,10 +34,8 @@ namespace TIENative
 
           string ctfFilePath= assembly.Location;
 
-          // This finds the last backslash to cut the file name off the assembly path. If Location
-          // contains no backslash, LastIndexOf returns -1, Remove throws
-          // ArgumentOutOfRangeException, and the catch below records it.
-          int lastDelimiter= ctfFilePath.LastIndexOf(@"\");
+          // This finds the last directory separator to cut the file name off the assembly path.
+          int lastDelimiter= ctfFilePath.LastIndexOf(Path.DirectorySeparatorChar);
 
           // This keeps only the directory. For example, "C:\app\bin\TIENative.dll" becomes
           // "C:\app\bin" with no trailing separator.

@@ -34,10 +34,9 @@ namespace TIE
 
           string ctfFilePath= assembly.Location;
 
-          // Cuts the file name off the assembly path, leaving the folder MWMCR is given. With no
-          // backslash in the path, LastIndexOf gives -1, Remove throws, and the catch below
-          // records it.
-          int lastDelimiter= ctfFilePath.LastIndexOf(@"\");
+          // Cuts the file name off the assembly path at the last directory separator, leaving the
+          // folder MWMCR is given.
+          int lastDelimiter= ctfFilePath.LastIndexOf(Path.DirectorySeparatorChar);
 
           ctfFilePath= ctfFilePath.Remove(lastDelimiter, (ctfFilePath.Length - lastDelimiter));
 
