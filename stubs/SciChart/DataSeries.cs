@@ -2,6 +2,7 @@
 // types and members this project calls, keeps values in plain properties and collections and draws
 // nothing. On Windows the real SciChart package replaces this assembly.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using SciChart.Charting.Visuals.Axes;
@@ -18,6 +19,8 @@ namespace SciChart.Charting.Model.DataSeries
     {
         string SeriesName { get; set; }
         int Count { get; }
+        IList XValues { get; }
+        IList YValues { get; }
         /// <summary>The data's X and Y extent (NaN skipped); null when there is none.</summary>
         IRange XRange { get; }
         IRange YRange { get; }
@@ -27,8 +30,12 @@ namespace SciChart.Charting.Model.DataSeries
     public abstract class DataSeries<TX, TY> : IDataSeries where TX : IComparable where TY : IComparable
     {
         public string SeriesName { get; set; }
-        public IList<TX> XValues { get; } = new List<TX>();
-        public IList<TY> YValues { get; } = new List<TY>();
+        readonly List<TX> xValues = new List<TX>();
+        readonly List<TY> yValues = new List<TY>();
+        public IList<TX> XValues => xValues;
+        public IList<TY> YValues => yValues;
+        IList IDataSeries.XValues => xValues;
+        IList IDataSeries.YValues => yValues;
         public int Count => XValues.Count;
         public IRange XRange => RangeOf(XValues);
         public IRange YRange => RangeOf(YValues);
