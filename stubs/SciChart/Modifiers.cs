@@ -34,7 +34,6 @@ namespace SciChart.Charting.ChartModifiers
     public class LegendModifier : ChartModifierBase
     {
         public bool ShowLegend { get; set; }
-        public Orientation Orientation { get; set; }
     }
 
     public class SeriesSelectionModifier : ChartModifierBase
