@@ -16,23 +16,13 @@ namespace SciChart.Charting.Visuals.Events
 
 namespace SciChart.Charting.Visuals.Annotations
 {
-    public enum LabelPlacement { Auto, Axis, Top, Bottom, Left, Right, TopLeft, TopRight, BottomLeft, BottomRight }
+    public enum LabelPlacement { Auto, Axis }
 
-    public enum AnnotationCanvas { AboveChart, BelowChart, ModifierSurface, XAxis, YAxis }
+    public enum AnnotationCanvas { AboveChart, BelowChart }
 
     public interface IAnnotation
     {
-        IComparable X1 { get; set; }
-        IComparable Y1 { get; set; }
-        IComparable X2 { get; set; }
-        IComparable Y2 { get; set; }
-        bool IsEditable { get; set; }
-        bool IsSelected { get; set; }
         bool IsHidden { get; set; }
-        string XAxisId { get; set; }
-        string YAxisId { get; set; }
-        AnnotationCanvas AnnotationCanvas { get; set; }
-        event EventHandler<AnnotationDragDeltaEventArgs> DragDelta;
     }
 
     public abstract class AnnotationBase : ContentControl, IAnnotation
@@ -44,8 +34,8 @@ namespace SciChart.Charting.Visuals.Annotations
         public bool IsEditable { get; set; }
         public bool IsSelected { get; set; }
         public bool IsHidden { get; set; }
-        public string XAxisId { get; set; }
-        public string YAxisId { get; set; }
+        public string XAxisId { get; set; } = "DefaultAxisId";
+        public string YAxisId { get; set; } = "DefaultAxisId";
         public AnnotationCanvas AnnotationCanvas { get; set; }
 
         // Raised by the renderer while the user drags the annotation; this stand-in draws nothing to drag.
@@ -61,7 +51,6 @@ namespace SciChart.Charting.Visuals.Annotations
     public abstract class LineAnnotationBase : AnnotationBase
     {
         public Brush Stroke { get; set; }
-        public double StrokeThickness { get; set; } = 1;
     }
 
     public class LineAnnotation : LineAnnotationBase
