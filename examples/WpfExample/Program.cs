@@ -16,6 +16,7 @@ namespace WpfExample
         [STAThread]
         public static void Main()
         {
+            var app = new Application();
             var connect = new UC_Instrument_Connect_Interface();
             FenlatoFrameVariables.UC_Instrument_Connect_Interface = connect;
             FenlatoFrameVariables.Si5436Mode = Si5436Mode.Independent;
@@ -43,7 +44,7 @@ namespace WpfExample
                     density[(int)(((k % 2 == 0 ? 1 : -1) * (0.8 + 0.005 * k) * Math.Sin(c * 2 * Math.PI / 120) + 1.2) / 2.4 * 60), c]++;
             graphs.SetDensityOfPoints("Eye", density, 3);
 
-            new Application().Run(new Window { Title = "IxvaVia example", Width = 1000, Height = 600, Content = panel });
+            app.Run(new Window { Title = "IxvaVia example", Width = 1000, Height = 600, Content = panel });
         }
     }
 }
