@@ -162,7 +162,7 @@ namespace IxvaVia
                 curve = initialGraphType == InitialGraphType.Column ? new FastColumnRenderableSeries()
                     : initialGraphType == InitialGraphType.Scatter ? new XyScatterRenderableSeries { PointMarker = new EllipsePointMarker { Width = 5, Height = 5 } }
                     : (BaseRenderableSeries)new FastLineRenderableSeries();
-                curve.DataSeries = new XyDataSeries<double, double> { SeriesName = curveName };
+                curve.DataSeries = new XyDataSeries<double, double> { SeriesName = curveName, AcceptsUnsortedData = true };
                 SetColor(curve, c ?? palette[nextColor++ % palette.Length]);
                 surface.RenderableSeries.Add(curve);
             }

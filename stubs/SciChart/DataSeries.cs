@@ -30,6 +30,7 @@ namespace SciChart.Charting.Model.DataSeries
     public abstract class DataSeries<TX, TY> : IDataSeries where TX : IComparable where TY : IComparable
     {
         public string SeriesName { get; set; }
+        public bool AcceptsUnsortedData { get; set; }
         readonly List<TX> xValues = new List<TX>();
         readonly List<TY> yValues = new List<TY>();
         public IList<TX> XValues => xValues;
