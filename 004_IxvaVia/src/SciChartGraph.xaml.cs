@@ -26,7 +26,7 @@ namespace IxvaVia
     {
         private static readonly Color[] palette = { Colors.DodgerBlue, Colors.OrangeRed, Colors.LimeGreen, Colors.Gold, Colors.Magenta, Colors.Cyan, Colors.Orange, Colors.MediumPurple };
 
-        private readonly bool isColorGraded, isPeriodic;
+        private readonly bool isColorGraded;
         private readonly double desiredAspectRatio;
         private readonly string graphTitle;
         private double x2Factor;
@@ -56,7 +56,6 @@ namespace IxvaVia
             x2Axis.AxisTitle = x2Unit;
             this.x2Factor = x2Factor;
             this.isColorGraded = isColorGraded;
-            this.isPeriodic = isPeriodic;
             LightTheme = lightTheme;
             this.desiredAspectRatio = desiredAspectRatio;
 

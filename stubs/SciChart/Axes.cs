@@ -12,19 +12,13 @@ namespace SciChart.Charting.Numerics.CoordinateCalculators
 {
     public interface ICoordinateCalculator<T> where T : IComparable
     {
-        double GetCoordinate(T dataValue);
         double GetDataValue(double pixelCoordinate);
     }
 }
 
 namespace SciChart.Charting.Visuals.Events
 {
-    public class VisibleRangeChangedEventArgs : EventArgs
-    {
-        public VisibleRangeChangedEventArgs(IRange oldRange, IRange newRange) { OldVisibleRange = oldRange; NewVisibleRange = newRange; }
-        public IRange OldVisibleRange { get; }
-        public IRange NewVisibleRange { get; }
-    }
+    public class VisibleRangeChangedEventArgs : EventArgs { }
 }
 
 namespace SciChart.Charting.Visuals.Axes
@@ -62,9 +56,8 @@ namespace SciChart.Charting.Visuals.Axes
             get => visibleRange;
             set
             {
-                var old = visibleRange;
                 visibleRange = value;
-                VisibleRangeChanged?.Invoke(this, new VisibleRangeChangedEventArgs(old, value));
+                VisibleRangeChanged?.Invoke(this, new VisibleRangeChangedEventArgs());
             }
         }
 
@@ -81,11 +74,6 @@ namespace SciChart.Charting.Visuals.Axes
             readonly double min, max, size;
             readonly bool flip;
             public Calculator(double min, double max, double size, bool flip) { this.min = min; this.max = max; this.size = size; this.flip = flip; }
-            public double GetCoordinate(double dataValue)
-            {
-                double p = (dataValue - min) / (max - min) * size;
-                return flip ? size - p : p;
-            }
             public double GetDataValue(double pixelCoordinate) => min + (flip ? size - pixelCoordinate : pixelCoordinate) / size * (max - min);
         }
     }

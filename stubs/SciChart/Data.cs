@@ -39,7 +39,6 @@ namespace SciChart.Data.Model
 
     public abstract class Range<T> : IRange<T> where T : IComparable
     {
-        protected Range() { }
         protected Range(T min, T max) { Min = min; Max = max; }
         public T Min { get; set; }
         public T Max { get; set; }
@@ -49,7 +48,6 @@ namespace SciChart.Data.Model
 
     public class DoubleRange : Range<double>
     {
-        public DoubleRange() { }
         public DoubleRange(double min, double max) : base(min, max) { }
     }
 }

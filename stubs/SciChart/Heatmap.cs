@@ -42,7 +42,6 @@ namespace SciChart.Charting.Visuals.RenderableSeries
 {
     public class HeatmapColorPalette
     {
-        public double Minimum { get; set; }
         public double Maximum { get; set; }
         public GradientStopCollection GradientStops { get; } = new GradientStopCollection();
     }
