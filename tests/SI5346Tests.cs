@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using ML;
 using Xunit;
 
@@ -69,12 +70,18 @@ namespace Tests
         }
 
         [Theory]
-        [InlineData("14.175", 14175)]
-        [InlineData("5", 5)]
-        [InlineData("-1.5", -15)]
-        public void Dec2frac_GivesTheDecimalNumerator(string value, double expected)
+        [InlineData("14.175", 14175, ".")]
+        [InlineData("5", 5, ".")]
+        [InlineData("-1.5", -15, ".")]
+        [InlineData("14.175", 14175, ",")] // a culture writing decimals with a comma
+        public void Dec2frac_GivesTheDecimalNumerator(string value, double expected, string separator)
         {
-            Assert.Equal(expected, SI5346Class.dec2frac(decimal.Parse(value, System.Globalization.CultureInfo.InvariantCulture)));
+            var saved = CultureInfo.CurrentCulture;
+            var culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            culture.NumberFormat.NumberDecimalSeparator = separator;
+            CultureInfo.CurrentCulture = culture;
+            try { Assert.Equal(expected, SI5346Class.dec2frac(decimal.Parse(value, CultureInfo.InvariantCulture))); }
+            finally { CultureInfo.CurrentCulture = saved; }
         }
     }
 }

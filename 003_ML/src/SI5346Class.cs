@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 namespace ML
 {
@@ -17,8 +18,8 @@ namespace ML
             decimal d = dbl;
             int wholeNumber = (int)Math.Truncate(d);
             if (d < 0) return -dec2frac(-d);
-            if (!d.ToString().Contains(".")) return wholeNumber;
-            String strFraction = d.ToString().Replace(Math.Truncate(d) + ".", "");
+            if (!d.ToString(CultureInfo.InvariantCulture).Contains(".")) return wholeNumber;
+            String strFraction = d.ToString(CultureInfo.InvariantCulture).Replace(Math.Truncate(d) + ".", "");
             Double fractionNumerator = Convert.ToDouble(strFraction);
             Double fractionDenominator = Math.Pow(10, strFraction.Length);
             return fractionNumerator + wholeNumber * fractionDenominator;
@@ -54,7 +55,7 @@ namespace ML
             var maxdenom = MaxUintD;
             var origX = X;
             decimal a;
-            decimal h1 = 1, h2 = 0, n1 = 1;
+            decimal h1 = 1, h2 = 0, n1 = Math.Min(Math.Floor(X), MaxUintN);
             decimal b = X;
             decimal error = 1;
             while (error>targetTol) 
