@@ -69,10 +69,8 @@ namespace ML
             if (DsoLoopbackConnectNeedsBertReset != null && !IsExecutingDsoLoopbackConnectNeedsBertReset)
             {
                 IsExecutingDsoLoopbackConnectNeedsBertReset = true;
-                DsoLoopbackConnectNeedsBertReset(null, null);
-                // If a handler throws, this reset is skipped and later raises are ignored for the
-                // rest of the run.
-                IsExecutingDsoLoopbackConnectNeedsBertReset = false;
+                try { DsoLoopbackConnectNeedsBertReset(null, null); }
+                finally { IsExecutingDsoLoopbackConnectNeedsBertReset = false; }
             }
         }
 
@@ -104,8 +102,8 @@ namespace ML
             if (BertLineRateStarting != null && !IsExecutingBertLineRateStarting)
             {
                 IsExecutingBertLineRateStarting = true;
-                BertLineRateStarting(null, null);
-                IsExecutingBertLineRateStarting = false;
+                try { BertLineRateStarting(null, null); }
+                finally { IsExecutingBertLineRateStarting = false; }
             }
         }
         private static bool IsExecutingBertLineRateStarting = false;
@@ -116,8 +114,8 @@ namespace ML
             if (BertLineRateComplete != null && !IsExecutingBertLineRateComplete)
             {
                 IsExecutingBertLineRateComplete = true;
-                BertLineRateComplete(null, null);
-                IsExecutingBertLineRateComplete = false;
+                try { BertLineRateComplete(null, null); }
+                finally { IsExecutingBertLineRateComplete = false; }
             }
         }
         private static bool IsExecutingBertLineRateComplete = false;

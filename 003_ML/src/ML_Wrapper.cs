@@ -66,6 +66,7 @@ namespace ML
                     FenlatoFrameVariables.Board_Id = apiReadBoardID(this.instance, iP);
             });
             
+            cnct_tmr.IsBackground = true;
             cnct_tmr.Start();
             // The worker is not stopped on timeout; it may still write Board_Id after this method
             // has returned.
@@ -81,6 +82,7 @@ namespace ML
                 FenlatoFrameVariables.Board_Model_Number = apiReadModelNumber(this.instance, iP);
             }
            );
+            cnct_tmr.IsBackground = true;
             cnct_tmr.Start();
             // Same pattern with a three second wait and no connect step, so the model number may
             // be stale when the read is slow.
