@@ -368,12 +368,14 @@ namespace IxvaVia
 
 
         /// <summary>
-        /// Reads only the first match for the graph name.
+        /// Reads only the first match for the graph name. When no graph matches, the ref values keep
+        /// what the caller passed in.
         /// </summary>
         public void GetYValueScale(string graphName, ref double minY, ref double maxY)
         {
             var g = GetGraphsByName(graphName).FirstOrDefault();
-            g.GetYValueScale(ref minY, ref maxY);
+            if (g != null)
+                g.GetYValueScale(ref minY, ref maxY);
         }
 
         /// <summary>
@@ -514,7 +516,8 @@ namespace IxvaVia
             foreach(var g in GetGraphsByName(graphName))
             {
                 g.AddMarkers(xAxisId, minGraphX, maxGraphX, minGraphY, maxGraphY);
-                // The handler is attached on every call for each matching graph.
+                // Detached first, so repeated calls keep one handler per graph.
+                g.MarkersDrag -= new EventHandler(G_MarkersDrag);
                 g.MarkersDrag += new EventHandler(G_MarkersDrag);
             }
         }
@@ -599,12 +602,12 @@ namespace IxvaVia
 
 
         /// <summary>
-        /// Uses only the first match.
+        /// Uses only the first match. Returns false when no graph matches.
         /// </summary>
         public bool GetMarkersLocation(string graphName, ref double markerX1, ref double markerX2, ref double markerY1, ref double markerY2)
         {
             var g = GetGraphsByName(graphName).FirstOrDefault();
-            return g.GetMarkersLocation(ref markerX1, ref markerX2, ref markerY1, ref markerY2);
+            return g != null && g.GetMarkersLocation(ref markerX1, ref markerX2, ref markerY1, ref markerY2);
         }
 
 
@@ -616,10 +619,10 @@ namespace IxvaVia
         {
             var g = GetGraphsByName(graphName).FirstOrDefault();
 
-            if(XHistogram) 
+            if(XHistogram && g != null) 
                 g.UpdateXHistogram(minX, maxX, minY, maxY, markerX1, markerX2, markerY1, markerY2, grid, xAxisId);
 
-            if (YHistogram) 
+            if (YHistogram && g != null) 
                 g.UpdateYHistogram(minX, maxX, minY, maxY, markerX1, markerX2, markerY1, markerY2, grid, xAxisId);
         }
 
@@ -776,16 +779,15 @@ namespace IxvaVia
         }
 
         /// <summary>
-        /// Only System.Drawing.Color.Black switches a graph to the dark theme. System.Drawing.Color
-        /// equality also compares the known-colour state, so a black built with FromArgb(255, 0, 0,
-        /// 0) still counts as light.
+        /// Only an opaque black background (named or built with FromArgb(255, 0, 0, 0)) switches a
+        /// graph to the dark theme.
         /// </summary>
         public void SetGraphBackgroundColor(System.Drawing.Color graphBackgroundColor, System.Drawing.Color graphElementsColor)
         {
             foreach (var g in graphs)
             {
                 g.SetGraphColor(graphBackgroundColor, graphElementsColor);
-                if (graphBackgroundColor == System.Drawing.Color.Black)
+                if (graphBackgroundColor.ToArgb() == System.Drawing.Color.Black.ToArgb())
                     g.LightTheme = false;
                 else
                     g.LightTheme = true;
@@ -908,16 +910,16 @@ namespace IxvaVia
         }
 
         /// <summary>
-        /// Reads the unit of the first match.
+        /// Reads the unit of the first match; "" when no graph matches.
         /// </summary>
         public string GetXUnit(string graphName)
         {
-            return GetGraphsByName(graphName).FirstOrDefault().XUnit;
+            return GetGraphsByName(graphName).FirstOrDefault()?.XUnit ?? "";
         }
 
         public string GetYUnit(string graphName)
         {
-            return GetGraphsByName(graphName).FirstOrDefault().YUnit;
+            return GetGraphsByName(graphName).FirstOrDefault()?.YUnit ?? "";
         }
 
         public void SetXUnit(string graphName, string xUnit)
@@ -935,7 +937,7 @@ namespace IxvaVia
 
         public bool GetCurveVisibility(string graphName, string curveName)
         {
-            return GetGraphsByName(graphName).FirstOrDefault().GetCurveVisibility(curveName);
+            return GetGraphsByName(graphName).FirstOrDefault()?.GetCurveVisibility(curveName) ?? false;
         }
 
         public void ChangeOverviewVisibility(string graphName, bool IsVisible)
@@ -946,12 +948,12 @@ namespace IxvaVia
 
         public int GetNumberOfAddedMarkers(string graphName, ref double mx1, ref double mx2)
         {
-            return GetGraphsByName(graphName).FirstOrDefault().GetNumberOfAddedMarkers(ref mx1, ref mx2);
+            return GetGraphsByName(graphName).FirstOrDefault()?.GetNumberOfAddedMarkers(ref mx1, ref mx2) ?? 0;
         }
 
         public void AddMarkerPointFormat(string graphName, string curveName, double[] markersPoint)
         {
-            GetGraphsByName(graphName).FirstOrDefault().AddMarkerPointFormat(curveName, markersPoint);
+            GetGraphsByName(graphName).FirstOrDefault()?.AddMarkerPointFormat(curveName, markersPoint);
         }
 
         public void EnableRolloverPointMarker(string graphName)
@@ -1013,27 +1015,26 @@ namespace IxvaVia
         }
 
         /// <summary>
-        /// First() throws InvalidOperationException when no graph matches. The same holds for the
-        /// marker methods below.
+        /// Returns null when no graph matches; the marker methods below then do nothing.
         /// </summary>
         public BitmapSource ExportToBitmap(string graphName, double height = 400, double width = 600)
         {
-            return GetGraphsByName(graphName).First().ExportToBitmap(height, width);
+            return GetGraphsByName(graphName).FirstOrDefault()?.ExportToBitmap(height, width);
         }
 
         public void AddHorizontalMarker(string graphName, string name, double graphY)
         {
-            GetGraphsByName(graphName).First().AddHorizontalMarker(name, graphY);
+            GetGraphsByName(graphName).FirstOrDefault()?.AddHorizontalMarker(name, graphY);
         }
 
         public void RemoveMarker(string graphName, string name)
         {
-            GetGraphsByName(graphName).First().RemoveMarker(name);
+            GetGraphsByName(graphName).FirstOrDefault()?.RemoveMarker(name);
         }
 
         public void GetMarkerIntersections(string graphName, string name, ref Dictionary<string, double> intersections)
         {
-            GetGraphsByName(graphName).First().GetMarkerIntersections(name, ref intersections);
+            GetGraphsByName(graphName).FirstOrDefault()?.GetMarkerIntersections(name, ref intersections);
         }
 
 
