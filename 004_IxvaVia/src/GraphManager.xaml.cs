@@ -618,11 +618,12 @@ namespace IxvaVia
         public void UpdateHistogram(string graphName, double minX, double maxX, double minY, double maxY, double markerX1, double markerX2, double markerY1, double markerY2, double[,] grid, int xAxisId=0, bool XHistogram=true, bool YHistogram=true)
         {
             var g = GetGraphsByName(graphName).FirstOrDefault();
+            if (g == null) return;
 
-            if(XHistogram && g != null) 
+            if(XHistogram) 
                 g.UpdateXHistogram(minX, maxX, minY, maxY, markerX1, markerX2, markerY1, markerY2, grid, xAxisId);
 
-            if (YHistogram && g != null) 
+            if (YHistogram) 
                 g.UpdateYHistogram(minX, maxX, minY, maxY, markerX1, markerX2, markerY1, markerY2, grid, xAxisId);
         }
 
