@@ -11,11 +11,10 @@ namespace ML
 
 
         /// <summary>
-        /// The numerator of dbl as a decimal fraction over 10^(digits after the point): 14.175 gives 14175, 5 gives 5.
+        /// The numerator of d as a decimal fraction over 10^(digits after the point): 14.175 gives 14175, 5 gives 5.
         /// </summary>
-        public static double dec2frac(this decimal dbl)
+        public static double dec2frac(this decimal d)
         {
-            decimal d = dbl;
             int wholeNumber = (int)Math.Truncate(d);
             if (d < 0) return -dec2frac(-d);
             if (!d.ToString(CultureInfo.InvariantCulture).Contains(".")) return wholeNumber;
@@ -52,8 +51,6 @@ namespace ML
                 return r;
             }
 
-            var maxdenom = MaxUintD;
-            var origX = X;
             decimal a;
             decimal h1 = 1, h2 = 0, n1 = Math.Min(Math.Floor(X), MaxUintN);
             decimal b = X;
@@ -73,12 +70,12 @@ namespace ML
                 decimal h =( h1 * Math.Floor(b) + h2);
                 // Stops at the last convergent that still fits, so the result is the best one
                 // within the bit widths, not one within targetTol.
-                if (h > maxdenom)
+                if (h > MaxUintD)
                     break;
 
                 // The numerator is rounded from the original X rather than built by the
                 // recurrence.
-                decimal n = Math.Round(origX * h);
+                decimal n = Math.Round(X * h);
                 if (n > MaxUintN)
                     break;
 
@@ -86,7 +83,7 @@ namespace ML
                 h1 = h;
                 n1 = n;
 
-                error = Math.Abs(origX - n1 / h1);
+                error = Math.Abs(X - n1 / h1);
             }
        
   
@@ -101,12 +98,12 @@ namespace ML
         {
             // Works in decimal so the fraction search is exact, then writes the results back as
             // doubles.
-            decimal i = (decimal)Fin_Bert, o = (decimal)Fout_BERT, j = (decimal)Fin_DSO, k = (decimal)Fout_DSO;
+            decimal finBert = (decimal)Fin_Bert, foutBert = (decimal)Fout_BERT, finDso = (decimal)Fin_DSO, foutDso = (decimal)Fout_DSO;
 
-            CalculateOutput(ref i, ref o, ref j, ref k, ref registers, ref data, Mode, isUsing4006_BW50, PLLsToSoftReset);
+            CalculateOutput(ref finBert, ref foutBert, ref finDso, ref foutDso, ref registers, ref data, Mode, isUsing4006_BW50, PLLsToSoftReset);
 
-            Fin_Bert = (double)i;Fout_BERT=(double)o;
-            Fin_DSO = (double)j; Fout_DSO = (double)k;
+            Fin_Bert = (double)finBert;Fout_BERT=(double)foutBert;
+            Fin_DSO = (double)finDso; Fout_DSO = (double)foutDso;
         }
     }
 }
