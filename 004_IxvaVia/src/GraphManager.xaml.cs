@@ -283,7 +283,7 @@ namespace IxvaVia
         /// </summary>
         public void RemoveGraph(string name, bool redraw=false)
         {
-            foreach(var g in graphs?.ToList().ToList().Where(g => g != null && g.GraphTitle.IgnoreCase_Underscores() == name.IgnoreCase_Underscores()).ToList())
+            foreach(var g in graphs?.ToList().Where(g => g != null && g.GraphTitle.IgnoreCase_Underscores() == name.IgnoreCase_Underscores()).ToList())
             {
                 graphs.Remove(g);
             }
